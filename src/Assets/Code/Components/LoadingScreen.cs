@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using Assets.Code.Core.Managers;
 
 namespace Assets.Code.Components
 {

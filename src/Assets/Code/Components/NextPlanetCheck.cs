@@ -1,10 +1,6 @@
 using UnityEngine;
 using System;
 using Assets.Code.Core.Data;
-using Assets.Code.Core.Managers;
-using Assets.Code.Core.Utilities;
-using Assets.Code.Factories;
-using Assets.Code.Views;
 
 namespace Assets.Code.Components
 {
@@ -167,9 +163,9 @@ namespace Assets.Code.Components
                 Debug.Log("entering area..." + currentArea);
                 // These goals, the labels and the button states follow the same pattern as the
                 // area 1 block.
-                r_needed = LevelsData.unlockArea2RedStonesGoal - r_stone_amount;
-                g_needed = LevelsData.unlockArea2GreenStonesGoal - g_stone_amount;
-                b_needed = LevelsData.unlockArea2BlueStonesGoal - b_stone_amount;
+                r_needed = LevelsData.unlockArea3RedStonesGoal - r_stone_amount;
+                g_needed = LevelsData.unlockArea3GreenStonesGoal - g_stone_amount;
+                b_needed = LevelsData.unlockArea3BlueStonesGoal - b_stone_amount;
 
                 if (r_needed <= 0) { r_needed = 0; }
                 if (g_needed <= 0) { g_needed = 0; }
@@ -229,9 +225,9 @@ namespace Assets.Code.Components
             if (currentArea == 3)
             {
 
-                r_needed = LevelsData.unlockArea2RedStonesGoal - r_stone_amount;
-                g_needed = LevelsData.unlockArea2GreenStonesGoal - g_stone_amount;
-                b_needed = LevelsData.unlockArea2BlueStonesGoal - b_stone_amount;
+                r_needed = LevelsData.unlockArea4RedStonesGoal - r_stone_amount;
+                g_needed = LevelsData.unlockArea4GreenStonesGoal - g_stone_amount;
+                b_needed = LevelsData.unlockArea4BlueStonesGoal - b_stone_amount;
 
                 if (r_needed <= 0) { r_needed = 0; }
                 if (g_needed <= 0) { g_needed = 0; }

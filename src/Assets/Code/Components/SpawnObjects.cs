@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using UnityEngine.SocialPlatforms;
-using System.Runtime.Remoting.Messaging;
 using System;
 using System.Linq;
 using Assets.Code.Core.Data;

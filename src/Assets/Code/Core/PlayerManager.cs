@@ -16,6 +16,7 @@ namespace Assets.Code.Core
             {
                 playerManager = this;
                 DontDestroyOnLoad(gameObject);
+                LoadData();
             }
             else
             {
@@ -23,9 +24,16 @@ namespace Assets.Code.Core
             }
         }
 
+        /// <summary>
+        /// With nothing stored, writes the new player's record: area 1 open, at level 1.
+        /// </summary>
         void LoadData()
         {
-
+            if (!PlayerPrefs.HasKey("current_level"))
+            {
+                PlayerPrefs.SetInt("area1_unlocked", 1);
+                PlayerPrefs.SetInt("current_level", 1);
+            }
         }
 
         void SpawnPlayer()
