@@ -6,7 +6,7 @@ namespace Assets.Code.Components
     /// <summary>
     /// Fires the active hook from its rest point along the mechanism's aim, turns it back at its
     /// reach or when it touches an item, and pulls it home at its speed divided by speedDenom.
-    /// While the magnet hook is out, every collectible it has touched is drawn to it.
+    /// Every collectible the magnet hook has touched is drawn to it.
     /// </summary>
     public class HookMechanism : MonoBehaviour
     {
@@ -112,12 +112,10 @@ namespace Assets.Code.Components
                 }
             }
 
-            if (hook == hooks[1])
+            // Items the magnet has touched keep coming to it, even once it has been swapped out.
+            foreach (Collectible collectible in FindObjectsOfType<Collectible>())
             {
-                foreach (Collectible collectible in FindObjectsOfType<Collectible>())
-                {
-                    collectible.GetAttracted(hook.transform);
-                }
+                collectible.GetAttracted(hooks[1].transform);
             }
         }
         #endregion

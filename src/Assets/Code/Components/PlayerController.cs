@@ -27,6 +27,7 @@ namespace Assets.Code.Components
         private bool grab;                  //hook mode - hooking
 
         private float mobileMoveAmount;
+        private float mobileMoveVelocity;   //x speed of the mobile move, kept between frames
 
         private bool initialized;
         private Vector2 lastPos = Vector2.zero;
@@ -168,10 +169,8 @@ namespace Assets.Code.Components
                             float velZ = 0.0F;
                             float targetHeight = CheckGround() + heightBias;                                       //gives: vector:2f   1)ray from player along (0,-1)
                             float newHeight = Mathf.SmoothDamp(myTR.position.y, targetHeight, ref velZ, interpTime);    //returns: float _value   -- returns newHeight or player height 
-                            // This call receives the same velZ that the height SmoothDamp just
-                            // wrote, so the x smoothing starts from that value. The speed is
-                            // capped at 10.
-                            float newPosX = Mathf.SmoothDamp(myTR.position.x, mobileMoveAmount, ref velZ, mobileMoveSpeed, 10f, Time.deltaTime);
+                            // The x smoothing keeps its own speed between frames, capped at 10.
+                            float newPosX = Mathf.SmoothDamp(myTR.position.x, mobileMoveAmount, ref mobileMoveVelocity, mobileMoveSpeed, 10f, Time.deltaTime);
                             Vector2 newPosition = new Vector2(newPosX, newHeight);                               //setting it to player; so always tries to stay close to ground
                             
 
