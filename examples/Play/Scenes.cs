@@ -196,7 +196,6 @@ namespace Play
         {
             PlayerManager();
             Camera camera = Obj("Camera", null, 0f, 0f).AddComponent<Camera>();
-            camera.gameObject.tag = "MainCamera";
             camera.gameObject.AddComponent<CameraShake>().uiCam = camera;
             UIManager uiManager = Obj("UIManager").AddComponent<UIManager>();
             Horizon horizon = Obj("Horizon", null, 0f, 3.5f).AddComponent<Horizon>();
