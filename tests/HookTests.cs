@@ -12,6 +12,9 @@ namespace Game.Tests
 
         public static PublicUserData Data => World.Find<PublicUserData>("PublicUserData");
 
+        public static Transform Current => GameObject.Find("level" + PlayerPrefs.GetInt("current_level")).transform;
+
+        /// <summary>Plays the current level's countdown, then clears what was spawned and keeps what the scene placed in the level.</summary>
         public static void Begin(params (string key, int value)[] stored)
         {
             World.Load("Game");
@@ -20,7 +23,7 @@ namespace Game.Tests
                 PlayerPrefs.SetInt(key, value);
             }
             EngineHost.Frames(215);
-            foreach (Collectible c in Object.FindObjectsOfType<Collectible>())
+            foreach (Collectible c in Object.FindObjectsOfType<Collectible>().Where(c => c.transform.parent != Current))
             {
                 Object.DestroyImmediate(c.gameObject);
             }
@@ -35,7 +38,7 @@ namespace Game.Tests
         public static GameObject Place(GameObject prefab, float x, float y)
         {
             GameObject item = Object.Instantiate(prefab, new Vector3(x, y, 0f), Quaternion.identity);
-            item.transform.parent = GameObject.Find("level1").transform;
+            item.transform.parent = Current;
             return item;
         }
 
@@ -84,10 +87,9 @@ namespace Game.Tests
         [Fact]
         public void DeliveredEnergyStoneAddsToTheRunsStonesAndNotToGold()
         {
-            Level.Begin();
-            Collectible stone = Level.Place("Gold/gold_tiny", 0f, -1f).GetComponent<Collectible>();
-            stone.collectibleType = Collectible.CollectibleType.EnergyStoneType;
-            stone.energyStoneType = Collectible.EnergyStoneType.Blue;
+            Level.Begin(("current_level", 2));
+            GameObject stone = GameObject.Find("energyStone_Blue");
+            GameObject.Find("Player").transform.position = new Vector3(stone.transform.position.x, 4f, 0f);
             EngineHost.Frames(1);
 
             EngineHost.Click(640f, 200f);
@@ -102,21 +104,24 @@ namespace Game.Tests
         [Fact]
         public void OlderGoldRockAndRelictFollowTheHookAndPayIntoSavedGoldAtThePlayer()
         {
-            Level.Begin();
+            Level.Begin(("current_level", 4));
             int saved = UserData.GetGold();
-            GameObject hook = Older<Transform>("hook", 5f, -3f).gameObject;
-            Older<Rock>("rock", 5f, -3f).rockType = Rock.RockType.Big;
-            EngineHost.Frames(1);
-            Assert.Equal(ItemsData.GetWeight_Rock_big(), Level.Mech.speedDenom);
+            (string name, int weight)[] items = { ("gold", ItemsData.GetWeight_Gold_big()), ("rock", ItemsData.GetWeight_Rock_med()), ("relict", ItemsData.GetWeight_Diamond()) };
+            foreach ((string name, int weight) in items)
+            {
+                GameObject item = GameObject.Find(name);
+                GameObject.Find("Player").transform.position = new Vector3(item.transform.position.x, 4f, 0f);
+                EngineHost.Frames(1);
 
-            hook.transform.position = new Vector3(0f, 3f, 0f);
-            Older<Gold>("gold", 0f, 4f).goldType = Gold.GoldType.Big;
-            Older<Relict>("relict", 0f, 4f);
-            EngineHost.Frames(5);
+                EngineHost.Click(640f, 200f);
+                Level.Until(() => Level.Mech.pull);
+                Assert.Equal(weight, Level.Mech.speedDenom);
+                Level.Until(() => !Level.Mech.grab);
+                Assert.False(item);
+            }
 
-            Assert.Equal(saved + 20 + 100 + 250, UserData.GetGold());
+            Assert.Equal(saved + ItemsData.GetPrice_Gold_big() + ItemsData.GetPrice_Rock_med() + ItemsData.GetPrice_Diamond(), UserData.GetGold());
             Assert.Equal(0, Level.Data.gold);
-            Assert.Empty(Object.FindObjectsOfType<Rock>());
         }
 
         [Fact]
@@ -160,14 +165,6 @@ namespace Game.Tests
             Assert.False(explosive);
             Assert.True(outside);
             Assert.True(late);
-        }
-
-        static T Older<T>(string name, float x, float y) where T : Component, new()
-        {
-            GameObject item = new GameObject(name);
-            item.transform.position = new Vector3(x, y, 0f);
-            item.AddComponent<CircleCollider2D>().radius = 0.4f;
-            return item.GetComponent<T>() ?? item.AddComponent<T>();
         }
     }
 }

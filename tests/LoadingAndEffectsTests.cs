@@ -61,12 +61,12 @@ namespace Game.Tests
         public void AttractorDrawsItsLineOnlyToACollectibleWhileAttractIsSet()
         {
             World.Load("Game");
+            PlayerPrefs.SetInt("current_level", 2);
             EngineHost.Frames(1);
             Attractor attractor = Object.FindObjectsOfType<HookMechanism>().Single().hooks[1].GetComponent<Attractor>();
             attractor.gameObject.SetActive(true);
             LineRenderer line = attractor.GetComponent<LineRenderer>();
-            Transform item = Object.FindObjectsOfType<Collectible>().First().transform;
-            attractor.target = item;
+            Transform item = attractor.target;
 
             EngineHost.Frames(1);
 

@@ -116,7 +116,7 @@ namespace Play
             }
         }
 
-        /// <summary>Prints the loaded scene, its labels, buttons and UI sprites, and where its sprites stand.</summary>
+        /// <summary>Prints the loaded scene, its labels, buttons and UI sprites, where its sprites stand, and its lines' ends.</summary>
         static void Show()
         {
             Console.WriteLine("scene: " + Application.loadedLevelName);
@@ -147,6 +147,10 @@ namespace Play
             foreach (SpriteRenderer sprite in UnityEngine.Object.FindObjectsOfType<SpriteRenderer>().Where(s => s.enabled))
             {
                 Console.WriteLine("sprite " + sprite.name + " at " + ((Vector2)sprite.transform.position));
+            }
+            foreach (LineRenderer line in UnityEngine.Object.FindObjectsOfType<LineRenderer>().Where(l => l.enabled))
+            {
+                Console.WriteLine("line " + Path(line.transform) + ": " + ((Vector2)line.GetPosition(0)) + " to " + ((Vector2)line.GetPosition(1)));
             }
         }
 

@@ -149,6 +149,23 @@ namespace Play
             configure?.Invoke(c);
             return EngineHost.Asset(go);
         }
+
+        /// <summary>An instance of a prefab that the scene places in a level.</summary>
+        static GameObject Placed(GameObject prefab, string name, GameObject level, float x, float y)
+        {
+            GameObject go = UnityEngine.Object.Instantiate(prefab, new Vector3(x, y, 0f), Quaternion.identity);
+            go.name = name;
+            go.transform.parent = level.transform;
+            return go;
+        }
+
+        /// <summary>An older Gold, Rock or Relict item in a level: a blank sprite and a trigger collider.</summary>
+        static T Older<T>(string name, GameObject level, float x, float y) where T : Component, new()
+        {
+            GameObject go = Sprite(name, level, x, y);
+            Collider(go, 0.4f);
+            return go.AddComponent<T>();
+        }
         #endregion
 
         #region Scenes
@@ -216,6 +233,7 @@ namespace Play
             HookNormal claw = hookNormal.AddComponent<HookNormal>();
             claw.hookMech = hookMech;
             Obj("Slot", hookNormal, 0f, 2.7f);
+            Collider(Obj("hook", hookNormal, 0f, 2.8f), 0.1f);
             GameObject probeObject = Obj("Probe", hookNormal, 0f, 2.4f);
             Collider(probeObject, 0.3f);
             probeObject.AddComponent<Probe>().hook = claw;
@@ -269,9 +287,20 @@ namespace Play
                 Obj("Anchor2", levelManager.Levels[0], 0.5f, -3.5f),
                 Obj("Anchor3", levelManager.Levels[0], 3.5f, -5.5f),
             };
-            GameObject explosive = UnityEngine.Object.Instantiate(Explosive, new Vector3(2.5f, -2.5f, 0f), Quaternion.identity);
-            explosive.name = "explosive";
-            explosive.transform.parent = levelManager.Levels[2].transform;
+            Placed(Explosive, "explosive", levelManager.Levels[2], 2.5f, -2.5f);
+            Collectible.EnergyStoneType[] colours = { Collectible.EnergyStoneType.Red, Collectible.EnergyStoneType.Green, Collectible.EnergyStoneType.Blue };
+            float[,] stonePoints = { { -4.5f, -2.5f }, { 1.5f, -4.5f }, { 4.5f, -6.5f } };
+            Collectible[] stones = new Collectible[colours.Length];
+            for (int i = 0; i < colours.Length; i++)
+            {
+                stones[i] = Placed(challenge.CollectiblePrefab, "energyStone", levelManager.Levels[1], stonePoints[i, 0], stonePoints[i, 1]).GetComponent<Collectible>();
+                stones[i].collectibleType = Collectible.CollectibleType.EnergyStoneType;
+                stones[i].energyStoneType = colours[i];
+            }
+            hookMagnet.GetComponent<Attractor>().target = stones[0].transform;
+            Older<Gold>("gold", levelManager.Levels[3], -2.5f, -2.5f).goldType = Gold.GoldType.Big;
+            Older<Rock>("rock", levelManager.Levels[3], 2.5f, -4.5f).rockType = Rock.RockType.Medium;
+            Older<Relict>("relict", levelManager.Levels[3], -4.5f, -5.5f);
             foreach (GameObject level in levelManager.Levels)
             {
                 level.SetActive(false);
