@@ -23,7 +23,8 @@ namespace Game.Tests
                 PlayerPrefs.SetInt(key, value);
             }
             EngineHost.Frames(215);
-            foreach (Collectible c in Object.FindObjectsOfType<Collectible>().Where(c => c.transform.parent != Current))
+            Transform level = Current;
+            foreach (Collectible c in Object.FindObjectsOfType<Collectible>().Where(c => c.transform.parent != level))
             {
                 Object.DestroyImmediate(c.gameObject);
             }
