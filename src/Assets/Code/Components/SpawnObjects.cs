@@ -131,8 +131,8 @@ namespace Assets.Code.Components
                         // the first call that is zero.
                         int startIncrement = addGoldFlow;
                         // Each pass adds the running total again, so startIncrement grows quickly
-                        // and the loop ends once it passes availableGold plus 33. If a pass adds
-                        // nothing while addGoldFlow is zero, startIncrement never grows.
+                        // and the loop ends once it passes availableGold plus 33, or after a pass
+                        // in which nothing fits the budget, when startIncrement would not grow.
                         while(startIncrement < availableGold + topSectionGold)
                         {
                             for (int i = 0; i < 1; i++)
@@ -172,6 +172,10 @@ namespace Assets.Code.Components
                             
                             // Counts are bytes, so each one wraps past 255.
                             startIncrement += addGoldFlow;
+                            if (addGoldFlow == 0)
+                            {
+                                break;
+                            }
                         }
                         // stones preferences
                         rockBigToSpawn = goldTinyToSpawn;
