@@ -130,6 +130,9 @@ namespace Game.Tests
         {
             World.Load("Game");
             Transform player = GameObject.Find("Player").transform;
+            // The ship turns by 0.6 of the angle at the swing centre (0, 0.6) between the hook
+            // anchor (0, 3.5) and the follower above the player (3, 3.5).
+            float expected = (float)System.Math.Sin(0.6 * System.Math.Atan2(3, 3.5 - 0.6));
             Transform ship = GameObject.Find("Ship").transform;
 
             player.position = new Vector3(3f, 4f, 0f);
@@ -139,7 +142,7 @@ namespace Game.Tests
             EngineHost.Frames(2);
             float left = (ship.rotation * Vector3.up).x;
 
-            Assert.True(right > 0.2f);
+            Assert.Equal(expected, right, 4);
             Assert.Equal(-right, left, 4);
         }
 
@@ -148,6 +151,7 @@ namespace Game.Tests
         {
             Level.Begin();
             GameObject explosive = Level.Place(Play.Scenes.Explosive, 0f, -1f);
+            Level.Place(Play.Scenes.Explosive, 6f, -6f);
             GameObject[] inside = { Level.Place("Gold/gold_tiny", 1f, -1f), Level.Place("Rock/rock_big", -1f, -1.8f) };
             GameObject outside = Level.Place("Gold/gold_big", 3.5f, -1f);
             EngineHost.Frames(70);

@@ -422,8 +422,8 @@ namespace Assets.Code.Components
 
 					gameObject.name = "explosive";
 
-                    // Clears every ExplosiveTrigger in the scene, not just this item's, before
-                    // making a new one.
+                    // Clears this item's own ExplosiveTrigger, if it has one, before making a new
+                    // one.
                     DestroyExplosiveTrigger();
 					// A trigger is created only when this item has none; otherwise the existing
 					// field is kept.
@@ -523,7 +523,8 @@ namespace Assets.Code.Components
             {
                 foreach (var trigger in allTriggers)
                 {
-                    DestroyImmediate(trigger.gameObject);
+                    if(trigger.transform.parent == transform)
+                        DestroyImmediate(trigger.gameObject);
                 }
             }
         }
@@ -549,6 +550,7 @@ namespace Assets.Code.Components
 
 			if(!explodedTheStudd)
             {
+                explodedTheStudd = true;
                 GameObject _selfExpl = Instantiate(explosion) as GameObject;
 				gameObject.GetComponent<SpriteRenderer>().enabled = false;
 				_selfExpl.transform.position = transform.position;

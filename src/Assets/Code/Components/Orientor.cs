@@ -52,7 +52,7 @@ namespace Assets.Code.Components
 
             // Vector2.Angle returns an unsigned angle from 0 to 180, so the side is restored below
             // from the player's x.
-            angle = Vector2.Angle((orientPos - myZero), followerPos);
+            angle = Vector2.Angle((orientPos - myZero), (followerPos - myZero));
 
             //When player is on Left(-ve) side of zero the angle is negative
             if (playerPos.x < 0)
