@@ -67,6 +67,7 @@ public class Loading_L : MonoBehaviour
     {
 		yield return StartCoroutine(LoadingFunc(level, "level"));
 
+        IsLoadingDone = true;
         LoadingComplete();
 
     }
@@ -75,9 +76,9 @@ public class Loading_L : MonoBehaviour
     {
         float tick = 0f;
 
-        // Runs until LoadingComplete sets IsLoadingDone; once tick reaches WaitTime that call also
-        // sets tickIsDone, so the screen stays visible for at least WaitTime seconds.
-        while (!IsLoadingDone)
+        // Runs until tick reaches WaitTime, then sets tickIsDone and calls LoadingComplete, so the
+        // screen stays visible for at least WaitTime seconds.
+        while (!tickIsDone)
         {
             tick += Time.deltaTime;
 
@@ -105,7 +106,8 @@ public class Loading_L : MonoBehaviour
         float i = 0f;
         float r = 0f;
         
-        while (!loadProgress.isDone)
+        // With activation held back, the load stops at 0.9 until LoadingComplete allows it.
+        while (!loadProgress.isDone && loadProgress.progress < 0.9f)
         {
             // A fresh call has i and r both zero, so the first pass skips the wait and picks a tip
             // at once.
@@ -149,10 +151,8 @@ public class Loading_L : MonoBehaviour
     {
         Debug.Log("Loading Complete!");
 
-        IsLoadingDone = true;
-
-        // Either coroutine may call this first; the scene is only activated once tickIsDone is
-        // also set.
+        // Either coroutine may call this first; the scene is only activated once both the load
+        // (IsLoadingDone) and the minimum wait (tickIsDone) are done.
         if (IsLoadingDone && tickIsDone)
         {
        

@@ -19,12 +19,29 @@ namespace Game.Tests
             Assert.Equal("Loading", Application.loadedLevelName);
             Assert.Contains(loading.LoadingText.text, loading.LevelLoadingText);
             Assert.Equal(1f, loading.LoadingSlider.value);
+            Assert.True(loading.IsLoadingDone);
 
             EngineHost.Frames(60);
 
             Assert.Equal("Map", Application.loadedLevelName);
             Assert.False(loading);
             Assert.Empty(EngineHost.Errors);
+        }
+
+        [Fact]
+        public void LoadingPastItsWaitTimeStaysUntilItsSceneHasLoaded()
+        {
+            World.Load("Loading");
+            Loading_L loading = Object.FindObjectOfType<Loading_L>();
+            loading.WaitTime = 0.01f;
+
+            EngineHost.Frames(2);
+            Assert.True(loading);
+            Assert.False(loading.IsLoadingDone);
+
+            EngineHost.Frames(5);
+            Assert.Equal("Map", Application.loadedLevelName);
+            Assert.False(loading);
         }
 
         [Fact]
@@ -50,8 +67,13 @@ namespace Game.Tests
         public void LoadingComponentLoadsItsLevelByIndex()
         {
             World.Load("LoadingComponent");
+            LoadingComponent component = Object.FindObjectOfType<LoadingComponent>();
 
-            EngineHost.Frames(10);
+            EngineHost.Frames(3);
+            Assert.InRange(EngineHost.DrawnTexture.width, 30f, 90f);
+            Assert.NotNull(component.tex);
+
+            EngineHost.Frames(7);
 
             Assert.Equal("Game", Application.loadedLevelName);
             Assert.Empty(EngineHost.Errors);

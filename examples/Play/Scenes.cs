@@ -52,7 +52,7 @@ namespace Play
             GameObject goldCounter = new GameObject("goldCounter");
             goldCounter.AddComponent<AudioSource>();
             EngineHost.AddResource("Audio/goldCounter", goldCounter);
-            EngineHost.AddResource("Assets/Resources/Textures/sample.png", new Texture2D { name = "sample" });
+            EngineHost.AddResource("Textures/sample", new Texture2D { name = "sample" });
         }
 
         #region Helpers

@@ -22,7 +22,8 @@ namespace UnityEngine
 
     /// <summary>
     /// What the host does that Unity has no API for: start afresh, register scene builders and
-    /// Resources assets, load the first scene, feed input and run frames.
+    /// Resources assets, load the first scene, feed input, run frames and read where a texture
+    /// was drawn.
     /// </summary>
     public static class EngineHost
     {
@@ -61,6 +62,7 @@ namespace UnityEngine
             Time.realTime = 0f;
             Time.frameLength = 0f;
             Time.timeScale = 1f;
+            Graphics.drawnRect = new Rect();
         }
 
         /// <summary>Registers the builder of a scene; scene indices follow the order of registration.</summary>
@@ -118,6 +120,12 @@ namespace UnityEngine
             {
                 Engine.Frame(seconds);
             }
+        }
+
+        /// <summary>Where the last Graphics.DrawTexture drew.</summary>
+        public static Rect DrawnTexture
+        {
+            get { return Graphics.drawnRect; }
         }
 
         internal static string SceneName(int index)

@@ -75,12 +75,6 @@ namespace UnityEngine
             Object asset;
             return assets.TryGetValue(path, out asset) ? asset : null;
         }
-
-        public static Object LoadAssetAtPath(string assetPath, Type type)
-        {
-            Object asset = Load(assetPath);
-            return type.IsInstanceOfType(asset) ? asset : null;
-        }
     }
 
     public static class Application
@@ -176,7 +170,9 @@ namespace UnityEngine
 
     public static class Graphics
     {
-        public static void DrawTexture(Rect screenRect, Texture texture) { }
+        internal static Rect drawnRect;
+
+        public static void DrawTexture(Rect screenRect, Texture texture) { drawnRect = screenRect; }
     }
 
     public static class Gizmos

@@ -8,17 +8,19 @@ namespace Assets.Code.Components
         private float progress;
         public int levelToLoad;
         public Texture2D tex;
-	    private string texPath = "Assets/Resources/Textures/sample.png";  
+	    private string texPath = "Textures/sample";  
 
         /// <summary>
-        /// Screen size is read once when the component is created and is not updated afterwards.
+        /// Screen size is read once at Start and is not updated afterwards.
         /// </summary>
-        private  int w = Screen.width;  
-        private int h = Screen.height;  
+        private  int w;  
+        private int h;  
 
         public void Start()
         {
-            tex = (Texture2D)Resources.LoadAssetAtPath(texPath, typeof(Texture2D)); 
+            w = Screen.width;
+            h = Screen.height;
+            tex = (Texture2D)Resources.Load(texPath); 
             StartCoroutine(LoadLevel(levelToLoad));            
         }
 
@@ -45,8 +47,8 @@ namespace Assets.Code.Components
         void OnGUI()
         {
             GUI.Label(new Rect(w / 2 - 30, h / 2, 60, 20), "Loading...");
-            // The bar's width in pixels is the raw progress value.
-            Graphics.DrawTexture(new Rect(w / 2 - 50, h / 2 + 40, progress, 10), tex);
+            // The bar is 100 pixels wide when the load is done.
+            Graphics.DrawTexture(new Rect(w / 2 - 50, h / 2 + 40, progress * 100, 10), tex);
         }
     }
 }
