@@ -54,6 +54,7 @@ namespace Game.Tests
         [InlineData(6, 6, 5, 1, 0, 0)]
         [InlineData(6, 6, 6, 1, 1, 0)]
         [InlineData(10, 10, 10, 1, 1, 1)]
+        [InlineData(256, 256, 256, 1, 1, 1)]
         public void AreaFlagsAreRewrittenFromTheStonesHeld(int red, int green, int blue, int area2, int area3, int area4)
         {
             World.Load("Map");
@@ -103,6 +104,7 @@ namespace Game.Tests
         [InlineData(10, 0, 0, 0, 2, "3 3 3", false, false, true)]
         [InlineData(5, 0, 0, 0, 1, "3 3 3", false, false, true)]
         [InlineData(20, 2, 4, 5, 2, "4 2 1", true, false, false)]
+        [InlineData(30, 9, 10, 10, 3, "1 0 0", true, false, false)]
         public void LevelCompleteShowsStonesNeededAndTheWayOn(int level, int red, int green, int blue, int openUpTo, string needed, bool information, bool nextArea, bool nextLevel)
         {
             World.Load("LevelComplete");

@@ -127,11 +127,9 @@ namespace Assets.Code.Components
         /// </summary>
         private void UnlockAreas ()
         {
-            // The byte cast keeps only the low 8 bits, so a count of 256 compares as 0 and 300 as
-            // 44.
-            byte redStonesCount = (byte)UserData.GetItemAmount("energyStones_red");
-            byte greenStonesCount = (byte)UserData.GetItemAmount("energyStones_green");
-            byte blueStonesCount = (byte)UserData.GetItemAmount("energyStones_blue");
+            int redStonesCount = UserData.GetItemAmount("energyStones_red");
+            int greenStonesCount = UserData.GetItemAmount("energyStones_green");
+            int blueStonesCount = UserData.GetItemAmount("energyStones_blue");
 
             // Meeting area 4's goals also sets areas 3 and 2, whatever their own goals, so the
             // later checks can still clear those flags when their goals are not met.
