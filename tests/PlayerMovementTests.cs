@@ -62,6 +62,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void HookSideIsRightOfThePlayerOrLeftOfIt()
+        {
+            PlayerController controller = PlayAfterCountdown();
+            Transform hook = controller.hookMech.hook.transform;
+
+            hook.position = controller.transform.position + new Vector3(1f, -1f, 0f);
+            Assert.Equal(1, controller.HookPostionCheck());
+            hook.position = controller.transform.position + new Vector3(-1f, -1f, 0f);
+            Assert.Equal(-1, controller.HookPostionCheck());
+        }
+
+        [Fact]
         public void IndicatorIsRedAndSoundPlaysWhileMovingGreenAndSilentAtRest()
         {
             PlayerController controller = PlayAfterCountdown();

@@ -201,8 +201,8 @@ namespace Assets.Code.Components
             Vector3 downVector = -Vector3.up * 4;
 
             // The sign of the cross product's z shows which side of straight down the hook lies
-            // on, with positive meaning left. The ×4 scaling does not change the sign.
-            if (Vector3.Cross(downVector, hookPosNew).z > 0)
+            // on, with negative meaning left. The ×4 scaling does not change the sign.
+            if (Vector3.Cross(downVector, hookPosNew).z < 0)
                 return -1;  //Left
             else
                 return 1;   //Right
@@ -217,7 +217,7 @@ namespace Assets.Code.Components
             Debug.DrawRay(myTR.position, -Vector2.up * (rayLength / 3), Color.green);
 
             //Construct Ray
-            hitData = Physics2D.Raycast(myTR.position, -Vector2.up, rayLength, 9);
+            hitData = Physics2D.Raycast(myTR.position, -Vector2.up, rayLength, 1 << 9);
 
             if (hitData.collider != null)
             {
