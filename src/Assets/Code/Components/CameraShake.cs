@@ -33,9 +33,9 @@ namespace Assets.Code.Components
                 // Halves the gap on each call, e.g. 5 to 2.975 to 1.9625.
                 float sizeAtTime = Mathf.Lerp(presentSize, minSize, 0.5f);
                 uiCam.orthographicSize = sizeAtTime;
-                // Exact float equality; halving the gap may take many calls to land on 0.95
-                // exactly.
-                if (uiCam.orthographicSize == minSize)
+                // Halving the last tiny gap can round back to the same value, so the size is
+                // only compared approximately.
+                if (Mathf.Approximately(uiCam.orthographicSize, minSize))
                     shake = false;
             }
             Debug.Log(shake);
