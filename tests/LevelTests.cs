@@ -122,14 +122,14 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SpawnerPlacesNoValuablesWhenTheGoldGoalIsZero()
+        public async System.Threading.Tasks.Task SpawnerPlacesNoValuablesWhenTheGoldGoalIsZero()
         {
             World.Load("Game");
             PlayerPrefs.SetInt("current_level", 5);
             GameObject level = World.Find<LevelManager>("LevelManager").Levels[4];
             level.GetComponent<LevelObjectives>().goldToCollect = 0;
 
-            Assert.True(System.Threading.Tasks.Task.Run(() => EngineHost.Frames(3)).Wait(10000));
+            await System.Threading.Tasks.Task.Run(() => EngineHost.Frames(3)).WaitAsync(System.TimeSpan.FromSeconds(10));
             SpawnObjects spawner = level.transform.FindChild("Spawner").GetComponent<SpawnObjects>();
             Assert.Empty(spawner.Golds_tiny.Concat(spawner.Golds_med).Concat(spawner.Golds_big).Concat(spawner.Relicts));
             Assert.Empty(EngineHost.Errors);
