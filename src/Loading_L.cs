@@ -107,7 +107,7 @@ public class Loading_L : MonoBehaviour
         float r = 0f;
         
         // With activation held back, the load stops at 0.9 until LoadingComplete allows it.
-        while (!loadProgress.isDone && loadProgress.progress < 0.9f)
+        while (loadProgress.progress < 0.9f)
         {
             // A fresh call has i and r both zero, so the first pass skips the wait and picks a tip
             // at once.
