@@ -10,19 +10,19 @@ namespace Assets.Code.Components
     /// </summary>
     public class PublicUserData : MonoBehaviour
     {
-        [ShowOnlyAttribute]
+        [ShowOnly]
         public string playerName = "Unnamed";
-        [ShowOnlyAttribute]
+        [ShowOnly]
         public int gold;
-        [ShowOnlyAttribute]
+        [ShowOnly]
         public int goldToCollect;
-        [ShowOnlyAttribute]
+        [ShowOnly]
         public float levelTimeLimit;
-        [ShowOnlyAttribute]
+        [ShowOnly]
         public int redEnergyStones;
-        [ShowOnlyAttribute]
+        [ShowOnly]
         public int greenEnergyStones;
-        [ShowOnlyAttribute]
+        [ShowOnly]
         public int blueEnergyStones;
 
         /// <summary>
@@ -129,8 +129,7 @@ namespace Assets.Code.Components
                 }
             }
 
-            int x = PlayerPrefs.GetInt("current_level");
-            string currentLvl = x.ToString();
+            string currentLvl = PlayerPrefs.GetInt("current_level").ToString();
 
             for (int i = 0; i < levelManager.Levels.Length; i++)
             {
@@ -166,8 +165,8 @@ namespace Assets.Code.Components
                 {
                     activeLevel = levelManager.Levels[i];
 
-                    char[] x = { 'l', 'e', 'v', 'e', 'l' };
-                    string levelLabelNumb = levelManager.Levels[i].name.Trim(x);
+                    char[] trimChars = { 'l', 'e', 'v', 'e', 'l' };
+                    string levelLabelNumb = levelManager.Levels[i].name.Trim(trimChars);
                     levelLabel.text = levelLabelNumb;
                     Debug.Log(levelManager.Levels[i].name);
 
@@ -231,22 +230,21 @@ namespace Assets.Code.Components
         {
             if (syncGoldUI)
             {
-                if (goldCounter == (GameObject)null)
+                if (goldCounter == null)
                 {
                     goldCounter = Instantiate((GameObject)Resources.Load("Audio/goldCounter"));
                 }
 
                 // The current label text is the animated value; it must always hold a plain
                 // integer or Parse throws.
-                int i = Mathf.CeilToInt(int.Parse(goldLabel.text));
-                int x = gold;
+                int shownGold = Mathf.CeilToInt(int.Parse(goldLabel.text));
                 // Moves a quarter of the way to the target each step and rounds up, e.g. 0 to 100
                 // goes 25, 44, 58, ... until equal. Ceil means a falling value can stall one short
                 // of the target.
-                i = Mathf.CeilToInt(Mathf.Lerp(i, x, 0.25f));
-                goldLabel.text = string.Format("{0}", i);
+                shownGold = Mathf.CeilToInt(Mathf.Lerp(shownGold, gold, 0.25f));
+                goldLabel.text = string.Format("{0}", shownGold);
 
-                if (i == x)
+                if (shownGold == gold)
                 {
                     // Sync ends only when the label reaches the real gold, which is why the win
                     // and loss checks wait on !syncGoldUI.
@@ -364,25 +362,25 @@ namespace Assets.Code.Components
                 } 
                 else if (levelObjectives.Collectibles.GetLength(0) == 0 && gold >= goldToCollect && !syncGoldUI)
                 {
-                    string levelGroup1 = string.Empty;
+                    string levelGroup = string.Empty;
 
-                    string levelNum1 = activeLevel.name.Trim(new char[] { 'l', 'e', 'v', 'e', 'l' });
+                    string levelNum = activeLevel.name.Trim(new char[] { 'l', 'e', 'v', 'e', 'l' });
 
-                    if (int.Parse(levelNum1) < 11)
+                    if (int.Parse(levelNum) < 11)
                     {
-                        levelGroup1 = "1";
+                        levelGroup = "1";
                     }
-                    else if (int.Parse(levelNum1) > 10 && int.Parse(levelNum1) < 21)
+                    else if (int.Parse(levelNum) > 10 && int.Parse(levelNum) < 21)
                     {
-                        levelGroup1 = "2";
+                        levelGroup = "2";
                     }
-                    else if (int.Parse(levelNum1) > 20 && int.Parse(levelNum1) < 31)
+                    else if (int.Parse(levelNum) > 20 && int.Parse(levelNum) < 31)
                     {
-                        levelGroup1 = "3";
+                        levelGroup = "3";
                     }
-                    else if (int.Parse(levelNum1) > 30 && int.Parse(levelNum1) < 41)
+                    else if (int.Parse(levelNum) > 30 && int.Parse(levelNum) < 41)
                     {
-                        levelGroup1 = "4";
+                        levelGroup = "4";
                     }
 
                     levelCompleteDelay--;
@@ -394,9 +392,9 @@ namespace Assets.Code.Components
                         Debug.Log("Good job!");
                         levelManager.LoadScene("LevelComplete");
 
-                        Debug.Log(string.Format("{0} : {1} : {2}", levelGroup1, levelLabel.text, string.Empty));
+                        Debug.Log(string.Format("{0} : {1} : {2}", levelGroup, levelLabel.text, string.Empty));
 
-                        UserData.SaveEarnings(levelGroup1, levelLabel.text, gold, redStoneToAdd, greenStoneToAdd, blueStoneToAdd);
+                        UserData.SaveEarnings(levelGroup, levelLabel.text, gold, redStoneToAdd, greenStoneToAdd, blueStoneToAdd);
                         UserData.IncrementProgress();
                     }
                 }
