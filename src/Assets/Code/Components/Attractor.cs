@@ -34,11 +34,10 @@ namespace Assets.Code.Components
         {
             if (target)
             {
-                // The Vector2 casts drop z, so depth does not add to the distance.
-                Vector2 myTranform = (Vector2)this.transform.position;
-                Vector2 targetTransform = (Vector2)target.position;
-                float dist = Vector2.Distance(myTranform, targetTransform);
-                return dist;
+                // The Vector2 positions drop z, so depth does not add to the distance.
+                Vector2 myPosition = this.transform.position;
+                Vector2 targetPosition = target.position;
+                return Vector2.Distance(myPosition, targetPosition);
             }
             else
             {

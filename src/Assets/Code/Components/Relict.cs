@@ -67,12 +67,12 @@ namespace Assets.Code.Components
         {
             // A fresh velocity every frame with smoothTime equal to deltaTime makes this follow
             // the hook almost immediately.
-            Vector2 zeroVal = new Vector2(0f, 0f);
+            Vector2 velocity = new Vector2(0f, 0f);
 
             if (grabbed)
             {
-                Vector2 v = (Vector2)hook.position;
-                myTR.position = Vector2.SmoothDamp(myTR.position, v, ref zeroVal, Time.deltaTime);
+                Vector2 target = hook.position;
+                myTR.position = Vector2.SmoothDamp(myTR.position, target, ref velocity, Time.deltaTime);
             }
         }
 

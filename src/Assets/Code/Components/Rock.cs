@@ -82,14 +82,14 @@ namespace Assets.Code.Components
         // Gets attached to hook upon collision
         public void GetAttached()
         {
-            Vector2 zeroVal = new Vector2(0f, 0f);
+            Vector2 velocity = new Vector2(0f, 0f);
 
             if (grabbed)
             {
                 // Snaps toward the hook position each frame; the velocity is reset every call, so
                 // there is no real damping.
-                Vector2 v = (Vector2)hook.position;
-                myTR.position = Vector2.SmoothDamp(myTR.position, v, ref zeroVal, Time.deltaTime);
+                Vector2 target = hook.position;
+                myTR.position = Vector2.SmoothDamp(myTR.position, target, ref velocity, Time.deltaTime);
             }
         }
 
