@@ -703,9 +703,9 @@ namespace Assets.Code.Components
 		void SnapInEditor()
 		{
 			// Rounds each axis to one decimal, e.g. 1.26 becomes 1.3.
-			float snapX = (float)System.Math.Round((double)myTR.position.x, 1);
-			float snapY = (float)System.Math.Round((double)myTR.position.y, 1);
-			float snapZ = (float)System.Math.Round((double)myTR.position.z, 1);
+			float snapX = (float)System.Math.Round(myTR.position.x, 1);
+			float snapY = (float)System.Math.Round(myTR.position.y, 1);
+			float snapZ = (float)System.Math.Round(myTR.position.z, 1);
 			Vector3 snap = new Vector3(snapX, snapY, snapZ);
 			myTR.position = snap;
 			

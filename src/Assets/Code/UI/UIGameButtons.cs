@@ -382,7 +382,7 @@ namespace Assets.Code.UI
 					itsTimer.text = string.Format(": {0}", (int)time);
 
 				// Maps time 10 to 0 onto opacity 1 to 1/11, e.g. time 4.5 gives 5.5 / 11 = 0.5.
-				alpha = (time + 1) / 11f * 1;
+				alpha = (time + 1) / 11f;
 
 				magnetSprite.transform.GetChild(0).GetComponent<UISprite>().color = new Color(1, 1, 1, alpha);
 
