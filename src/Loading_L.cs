@@ -103,28 +103,28 @@ public class Loading_L : MonoBehaviour
     {
         StartCoroutine(LoadScene(scene));
 
-        float i = 0f;
-        float r = 0f;
+        float tipTime = 0f;
+        float tipDuration = 0f;
         
         // With activation held back, the load stops at 0.9 until LoadingComplete allows it.
         while (loadProgress.progress < 0.9f)
         {
-            // A fresh call has i and r both zero, so the first pass skips the wait and picks a tip
-            // at once.
-            if (i < r)
+            // A fresh call has tipTime and tipDuration both zero, so the first pass skips the wait
+            // and picks a tip at once.
+            if (tipTime < tipDuration)
             {
-                i += Time.deltaTime;
+                tipTime += Time.deltaTime;
 
-                Debug.Log("i: " + i + " r: " + r);
+                Debug.Log("i: " + tipTime + " r: " + tipDuration);
 
                 yield return new WaitForEndOfFrame();
             }
 
-            if (i >= r)
+            if (tipTime >= tipDuration)
             {
                 LoadingText.text = RandomLoadingText(LevelLoadingText);
-                r = RandomTime();
-                i = 0f;
+                tipDuration = RandomTime();
+                tipTime = 0f;
             }
 
             LoadingSlider.value = loadProgress.progress;

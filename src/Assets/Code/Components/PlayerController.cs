@@ -135,9 +135,9 @@ namespace Assets.Code.Components
                             myTR.Translate(new Vector2(move * Time.deltaTime * moveSpeed, 0));
 
                             //------GROUND CONTACT---------
-                            float velZ = 0.0F;
+                            float velY = 0.0F;
                             float targetHeight = CheckGround() + heightBias;                                       //gives: vector:2f   1)ray from player along (0,-1)
-                            float newHeight = Mathf.SmoothDamp(myTR.position.y, targetHeight, ref velZ, interpTime);    //returns: float _value   -- returns newHeight or player height 
+                            float newHeight = Mathf.SmoothDamp(myTR.position.y, targetHeight, ref velY, interpTime);    //returns: float _value   -- returns newHeight or player height 
                             Vector2 newPosition = new Vector2(myTR.position.x, newHeight);                               //setting it to player; so always tries to stay close to ground
 
                             //force it to go inside left limit
@@ -166,9 +166,9 @@ namespace Assets.Code.Components
                             }
 
                             //------GROUND CONTACT---------
-                            float velZ = 0.0F;
+                            float velY = 0.0F;
                             float targetHeight = CheckGround() + heightBias;                                       //gives: vector:2f   1)ray from player along (0,-1)
-                            float newHeight = Mathf.SmoothDamp(myTR.position.y, targetHeight, ref velZ, interpTime);    //returns: float _value   -- returns newHeight or player height 
+                            float newHeight = Mathf.SmoothDamp(myTR.position.y, targetHeight, ref velY, interpTime);    //returns: float _value   -- returns newHeight or player height 
                             // The x smoothing keeps its own speed between frames, capped at 10.
                             float newPosX = Mathf.SmoothDamp(myTR.position.x, mobileMoveAmount, ref mobileMoveVelocity, mobileMoveSpeed, 10f, Time.deltaTime);
                             Vector2 newPosition = new Vector2(newPosX, newHeight);                               //setting it to player; so always tries to stay close to ground

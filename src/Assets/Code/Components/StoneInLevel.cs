@@ -47,44 +47,44 @@ namespace Assets.Code.Components
                 worldNumber = 4;
             }
 
-            string redStone = LevelsData.ReadStonesState(
+            string redStoneState = LevelsData.ReadStonesState(
                 worldNumber.ToString(),
                 levelNumber.ToString(),
                 "red");
-            string greenStone = LevelsData.ReadStonesState(
+            string greenStoneState = LevelsData.ReadStonesState(
                 worldNumber.ToString(),
                 levelNumber.ToString(),
                 "green");
-            string blueStone = LevelsData.ReadStonesState(
+            string blueStoneState = LevelsData.ReadStonesState(
                 worldNumber.ToString(),
                 levelNumber.ToString(),
                 "blue");
 
-            if (redStone != "P")
+            if (redStoneState != "P")
             {
-                this.redStone.color = overlayColor;
+                redStone.color = overlayColor;
             }
             else
             {
-                this.redStone.color = Color.white;
+                redStone.color = Color.white;
             }
 
-            if (greenStone != "P")
+            if (greenStoneState != "P")
             {
-                this.greenStone.color = overlayColor;
+                greenStone.color = overlayColor;
             }
             else
             {
-                this.greenStone.color = Color.white;
+                greenStone.color = Color.white;
             }
 
-            if (blueStone != "P")
+            if (blueStoneState != "P")
             {
-                this.blueSprite.color = overlayColor;
+                blueSprite.color = overlayColor;
             }
             else
             {
-                this.blueSprite.color = Color.white;
+                blueSprite.color = Color.white;
             }
 
         }
